@@ -11,7 +11,7 @@ public class Spawner : MonoBehaviour
     public GameObject enemig4Prefab;
 
     // Waits are in hundredths of a second
-    public float maxFrecuenciaGeneracion1 = 300f;
+    public float maxFrecuenciaGeneracion1 = 200f;
     public float maxFrecuenciaGeneracion2 = 600f;
     public float minFrecuenciaGeneracion = 30f;
     public float tempsEnemig3 = 20f;

@@ -442,9 +442,6 @@ public class gamemanager : MonoBehaviour
                     resolucionActual = i;
                 }
             }
-            // This assignment overwrites any match, so the selection always ends at the last
-            // resolution.
-            resolucionActual = i;
         }
 
         resolucionesDropDown.AddOptions(opciones);
