@@ -75,7 +75,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         internal override bool Destroyed => gameObject.destroyed;
-        internal virtual Component Copy() => (Component)MemberwiseClone();
+        internal Component Copy() => (Component)MemberwiseClone();
     }
 
     public class Transform : Component
@@ -88,13 +88,6 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
-
-        internal override Component Copy()
-        {
-            MonoBehaviour copy = (MonoBehaviour)base.Copy();
-            copy.started = false;
-            return copy;
-        }
 
         public void Invoke(string methodName, float time) => Host.timers.Add((this, Time.time + time, methodName));
         public void StartCoroutine(IEnumerator routine) => Host.Step(this, routine);
