@@ -57,7 +57,6 @@ public static class SampleScene
         camera.transform.position = new Vector3(0, 0, -10);
         camera.target = player.transform;
         camera.offset = new Vector3(0, 0, -10);
-        camera.smoothSpeed = 5f;
 
         GameObject magic = Place("Magic", "Untagged", 6, 4, 0.3f, false);
         magic.AddComponent<Magic>();

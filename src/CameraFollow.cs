@@ -14,9 +14,8 @@ public class CameraFollow : MonoBehaviour
             Vector3 desiredPosition = target.position + offset;
 
             
-            // The lerp factor scales with frame time, so the camera closes a fixed share of the
-            // gap each second instead of each frame.
-            Vector3 newPosition = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed * Time.deltaTime);
+            // The camera closes smoothSpeed of the gap each frame.
+            Vector3 newPosition = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed);
             transform.position = newPosition;
         }
     }
