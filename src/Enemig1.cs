@@ -46,7 +46,7 @@ public class Enemig1 : MonoBehaviour
             velocitatEnemic += 0.5f;
             velocidadIncrementada = true;
         }
-        if(vida <= 0) {
+        if(vida <= 0 && !gamemanager.mag) {
             mort();
         }
         

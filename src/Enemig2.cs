@@ -58,7 +58,7 @@ public class Enemig2 : MonoBehaviour
         {
             mort();
         }
-        if (vida <= 0)   //Vida, mort i forwards
+        if (vida <= 0 && !gamemanager.mag)   //Vida, mort i forwards
         {
             mort();
         }
@@ -69,9 +69,7 @@ public class Enemig2 : MonoBehaviour
         
 
 
-        // With magic active every overlap is treated as a bullet hit, whatever the other collider
-        // is.
-        if (collision.gameObject.tag == "Bala" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "Bala")
         {
             gamemanager.BalaVida();
             if (gamemanager.balaMorir == true)
@@ -81,7 +79,7 @@ public class Enemig2 : MonoBehaviour
             }
             vida -= gamemanager.DañoBala;
         } //Daño
-        if (collision.gameObject.tag == "azada" || gamemanager.mag == true)   
+        if (collision.gameObject.tag == "azada")   
         {
             vida -= gamemanager.DañoHacha;
             gamemanager.AzadaVida();

@@ -43,7 +43,7 @@ public class Enemig3 : MonoBehaviour
             disparIncrementat = true;
         }
 
-        if (vida <= 0)
+        if (vida <= 0 && !gamemanager.mag)
         {
             mort();
         }
@@ -68,8 +68,7 @@ public class Enemig3 : MonoBehaviour
 
 
 
-        // The magic flag also makes any overlap count as a bullet and axe hit.
-        if (collision.gameObject.tag == "Bala" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "Bala")
         {
             gamemanager.BalaVida();
             if (gamemanager.balaMorir == true)
@@ -79,7 +78,7 @@ public class Enemig3 : MonoBehaviour
             }  //Destrucció de les balas
             vida -= gamemanager.DañoBala;
         }
-        if (collision.gameObject.tag == "azada" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "azada")
         {
             vida -= gamemanager.DañoHacha;  //Destrucció de l'atxa
             gamemanager.AzadaVida();

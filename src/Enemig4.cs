@@ -48,7 +48,7 @@ public class Enemig4 : MonoBehaviour
             disparIncrementat = true;
         }
 
-        if (vida <= 0)
+        if (vida <= 0 && !gamemanager.mag)
         {
             mort();
         }
@@ -74,7 +74,7 @@ public class Enemig4 : MonoBehaviour
     private void OnTriggerStay2D(Collider2D collision)
     {
         
-        if (collision.gameObject.tag == "Bala" || gamemanager.mag == true)    //Destrucció de les balas
+        if (collision.gameObject.tag == "Bala")    //Destrucció de les balas
         {
             gamemanager.BalaVida();
             if (gamemanager.balaMorir == true)
@@ -84,7 +84,7 @@ public class Enemig4 : MonoBehaviour
             } 
             vida -= gamemanager.DañoBala;
         }
-        if (collision.gameObject.tag == "azada" || gamemanager.mag == true)
+        if (collision.gameObject.tag == "azada")
         {
             vida -= gamemanager.DañoHacha;
             gamemanager.AzadaVida();

@@ -99,6 +99,8 @@ public class gamemanager : MonoBehaviour
     private bool complet13 = false;
     private bool complet14 = false;
     private bool complet15 = false;
+    private int comprovador = 0;
+    private bool magActiva = false;
 
     public bool dispararAprop = false;
     public bool AzadaRota = false;
@@ -177,10 +179,10 @@ public class gamemanager : MonoBehaviour
             experienciaMaxima = experienciaMaxima * 1.5f;
         }
 
-        // A new coroutine starts every frame while magic is active; the first to finish turns it
-        // off after duracionMagia.
-        if (mag == true)
+        // One coroutine per activation turns the magic off after duracionMagia.
+        if (mag == true && !magActiva)
         {
+            magActiva = true;
             StartCoroutine(DesactivarMagiaDespuesDeTiempo(duracionMagia));
         }
         puntuacioE1.text = Enemigs1Morts.ToString();
@@ -194,7 +196,7 @@ public class gamemanager : MonoBehaviour
         
 
         // The health pickup grant doubles its threshold each time: at 20 kills, then 40, then 80.
-        if (Enemigs1Morts == donarVidaSumar)
+        if (Enemigs1Morts >= donarVidaSumar)
         {
             donarVidaSumar = donarVidaSumar * 2;
             donarVida = true;
@@ -342,11 +344,10 @@ public class gamemanager : MonoBehaviour
     
     public void Millora1()    //Millora de velocidad de disparo
     {
-        int comprovador = 0;
-        // comprovador is reset to zero on each call, so every pick takes the 0.5 reduction.
+        // Only the first pick takes the 0.5 reduction; later ones take 0.015.
         if(comprovador < 1)
         {
-            comprovador--;
+            comprovador++;
             Jugador.tempsDeRecarrega -= 0.5f;
         }
         else
@@ -377,6 +378,7 @@ public class gamemanager : MonoBehaviour
     {
         yield return new WaitForSeconds(tiempo);
         mag = false;
+        magActiva = false;
     }
 
     /// <summary>

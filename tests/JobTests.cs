@@ -186,6 +186,9 @@ public class JobTests : Joc
         gm.Millora1();
         Closed();
         Assert.Equal(recarrega - 0.5f, gm.Jugador.tempsDeRecarrega);
+        LevelUp();
+        gm.Millora1();
+        Assert.Equal(recarrega - 0.515f, gm.Jugador.tempsDeRecarrega, 3);
 
         LevelUp();
         float frecuencia = spawner.maxFrecuenciaGeneracion1, top = spawner.Enemig1Top;
@@ -254,6 +257,13 @@ public class JobTests : Joc
         Run(0.1f);
         Assert.Equal(1000, gm.vidaActual);
         Assert.Equal(0, Count<Healt>());
+
+        // Two kills in one frame that step over the 40th still grant it
+        gm.Enemigs1Morts = 39;
+        Spawn<Enemig1>(gm.enemig1, 5, 3).vida = 0;
+        Spawn<Enemig1>(gm.enemig1, -5, 3).vida = 0;
+        Run(0.04f);
+        Assert.True(gm.donarVida);
     }
 
     [Fact]
@@ -261,9 +271,10 @@ public class JobTests : Joc
     {
         Quiet();
         gm.experienciaMaxima = 1000;
+        gm.vidasBalaMes = gm.vidasBala = 3;
         Spawn<Enemig1>(gm.enemig1, 5, 3);
-        Spawn<Enemig2>(gm.enemig2, -5, 3);
-        Spawn<Enemig3>(gm.enemig3, 5, -3);
+        Spawn<Enemig2>(gm.enemig2, -11.7f, 0);
+        Spawn<Enemig3>(gm.enemig3, 11.7f, 0);
         GameObject magic = gm.enemig4.Magic;
         magic.transform.position = player.transform.position;
         magic.SetActive(true);
@@ -272,8 +283,17 @@ public class JobTests : Joc
         Assert.False(magic.activeSelf);
         Assert.Equal(0, Count<Enemig1>() + Count<Enemig2>() + Count<Enemig3>());
         Assert.Equal("35", gm.puntuacioTXT.text);
+        // Enemies on a border take no bullet or axe lives and destroy no border
+        Assert.Equal((3, 2, 4), (gm.vidasBala, gm.vidasAzad, Tagged("Bordes")));
         Run(gm.duracionMagia);
         Assert.False(gm.mag);
+
+        // Picked again, it lasts its whole time
+        Spawn<Enemig4>(gm.enemig4, 0, -6.7f);
+        magic.SetActive(true);
+        Run(gm.duracionMagia - 0.5f);
+        Assert.True(gm.mag);
+        Assert.Equal((0, 3, 2), (Count<Enemig4>(), gm.vidasBala, gm.vidasAzad));
     }
 
     [Fact]
