@@ -87,10 +87,6 @@ public class Enemig1 : MonoBehaviour
             transform.position = puntAparicioSeleccionat.position;
         }
     }
-    /// <summary>
-    /// Mort can run on several frames before Destroy takes effect, so score and kill counts may be
-    /// added more than once.
-    /// </summary>
     public void mort()
     {
         if (spawner != null)
