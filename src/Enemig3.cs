@@ -15,7 +15,7 @@ public class Enemig3 : MonoBehaviour
     /// hits at 1.5.
     /// </summary>
     public float fuerzaEmpuje = 100f;
-    private bool disparIncrementat = false;
+    private bool velocidadIncrementada = false;
     public float vida = 3;
     void Start()
     {
@@ -37,10 +37,10 @@ public class Enemig3 : MonoBehaviour
         }
 
         // The speed boost is applied once, after thirty kills of this kind, and adds 0.2.
-        if (gamemanager.Enemigs3Morts >= 30 && !disparIncrementat)
+        if (gamemanager.Enemigs3Morts >= 30 && !velocidadIncrementada)
         {
             velocitatEnemic += 0.2f;
-            disparIncrementat = true;
+            velocidadIncrementada = true;
         }
 
         if (vida <= 0 && !gamemanager.mag)

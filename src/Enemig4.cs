@@ -13,7 +13,7 @@ public class Enemig4 : MonoBehaviour
     public float vidaActual;
     public float vidaMaxima;
     public GameObject barraVidaPrefab;
-    private bool disparIncrementat = false;
+    private bool velocidadIncrementada = false;
     private GameObject barraVida;
     public float vida = 3;
     void Start()
@@ -42,10 +42,10 @@ public class Enemig4 : MonoBehaviour
         Magic.SetActive(true);
 
         // This reads the third enemy's kill counter, which this enemy also increments on death.
-        if (gamemanager.Enemigs3Morts >= 30 && !disparIncrementat)
+        if (gamemanager.Enemigs3Morts >= 30 && !velocidadIncrementada)
         {
             velocitatEnemic += 0.4f;
-            disparIncrementat = true;
+            velocidadIncrementada = true;
         }
 
         if (vida <= 0 && !gamemanager.mag)
