@@ -31,12 +31,10 @@ public class Exp : MonoBehaviour
         {
             velocidad = gamemanager.ExisPeVelocitat;
         }
-        // This local only checks that a player exists; movement uses the field found in Start.
-        GameObject Jugador = GameObject.FindGameObjectWithTag("Player");
-
-        if (Jugador)
+        // This only checks that a player exists; movement uses the field found in Start.
+        if (GameObject.FindGameObjectWithTag("Player"))
         {
-            Vector3 direccion = (this.Jugador.transform.position - transform.position).normalized;
+            Vector3 direccion = (Jugador.transform.position - transform.position).normalized;
             if (gamemanager.mag == true)
             {
                 transform.position += direccion * velocidad * Time.deltaTime;
@@ -61,7 +59,7 @@ public class Exp : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            this.gamemanager.Experiencia += 50;
+            gamemanager.Experiencia += 50;
             Destroy(gameObject);
         }
     }
