@@ -10,12 +10,12 @@ public class Enemig3 : MonoBehaviour
     public Spawner spawner;
     public GameObject explosio;
     public Jugador jugador;
+    public float fuerzaEmpuje = 100f;
+    private bool velocidadIncrementada = false;
     /// <summary>
     /// Vida starts at 3, so three bullet hits at the default damage of 1 are needed, or two axe
     /// hits at 1.5.
     /// </summary>
-    public float fuerzaEmpuje = 100f;
-    private bool velocidadIncrementada = false;
     public float vida = 3;
     void Start()
     {
